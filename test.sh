@@ -3,4 +3,5 @@
 set -eu
 cd "$(dirname "$0")"
 gcc -shared -fPIC -o stubs/ptyline.so stubs/ptyline.c -ldl
+dotnet build stubs/Device
 LD_PRELOAD="$PWD/stubs/ptyline.so" xvfb-run -a dotnet test tests
