@@ -371,7 +371,11 @@ namespace WindowsFormsApplication1
             byte[] return_Data = new byte[50];
 
             CommandSender command = new CommandSender();
-            port.Read(return_Data, 0, 8);
+            int read = 0;
+            while (read < 8)                            //응답 8바이트가 모두 올 때까지
+            {
+                read += port.Read(return_Data, read, 8 - read);
+            }
 
             result.Add(return_Data[0]);
             result.Add(return_Data[1]);

@@ -81,6 +81,16 @@ namespace WindowsFormsApplication1.Tests
             Assert.Equal(expected, _controller.ReivedData_Func16(_port));
         }
 
+        [Fact]
+        public void Func16_WaitsForAnEchoThatArrivesInTwoChunks()
+        {
+            byte[] echo = WithCrc(new byte[] { 0x01, 0x10, 0x00, 0x00, 0x00, 0x04 });
+            Receive(echo.Take(4).ToArray());
+            Task.Delay(200).ContinueWith(t => _board.Write(echo, 4, 4));
+
+            Assert.True(_controller.ReivedData_Func16(_port));
+        }
+
         [Theory]
         [InlineData("SendData", 8)]
         [InlineData("Write_Multi", 41)]
