@@ -397,13 +397,9 @@ namespace WindowsFormsApplication1
 
         public void ReivedData_Modbus2(SerialPort port)
         {
-            List<byte> result = new List<byte>();
-
             int btNum = port.BytesToRead;
 
             byte[] return_Data = new byte[100];
-
-            CommandSender command = new CommandSender();
 
             port.Read(return_Data, 0, Math.Min(btNum, return_Data.Length));
         }
