@@ -43,17 +43,17 @@ namespace WindowsFormsApplication1
 
         private void buttonReadAnalog_Click(object sender, EventArgs e)
         {
-            Run(() => _command.Data_Analog = ReadRegisters(8, 21, _controller.ReivedData_Analog));
+            Run(() => _command.Data_Analog = ReadRegisters(8, 21, _controller.ReceivedData_Analog));
         }
 
         private void buttonReadModbus_Click(object sender, EventArgs e)
         {
-            Run(() => _command.Data_Modbus = ReadRegisters(46, 97, _controller.ReivedData_Modbus));
+            Run(() => _command.Data_Modbus = ReadRegisters(46, 97, _controller.ReceivedData_Modbus));
         }
 
         private void buttonReadModbus1_Click(object sender, EventArgs e)
         {
-            Run(() => _command.Data_ModbusAddr256 = ReadRegisters(16, 37, _controller.ReivedData_Modbus1));
+            Run(() => _command.Data_ModbusAddr256 = ReadRegisters(16, 37, _controller.ReceivedData_Modbus1));
         }
 
         private void buttonWriteMulti_Click(object sender, EventArgs e)
@@ -95,7 +95,7 @@ namespace WindowsFormsApplication1
                 frame.Add((byte)value);
             }
             Exchange(write, Frame(frame), 8);
-            Log(_controller.ReivedData_Func16(_port) ? "OK" : "failed");
+            Log(_controller.ReceivedData_Func16(_port) ? "OK" : "failed");
         }
 
         // slave, function, 시작 주소, 레지스터 수
@@ -121,7 +121,7 @@ namespace WindowsFormsApplication1
         {
             if (_port.BytesToRead > 0)
             {
-                _controller.ReivedData_Modbus2(_port);
+                _controller.ReceivedData_Modbus2(_port);
             }
             write(_port, frame);
 

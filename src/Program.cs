@@ -36,7 +36,7 @@ namespace WindowsFormsApplication1
             _formView.SetController(this);
         }
 
-        public byte[] ReivedData_Modbus(SerialPort port)
+        public byte[] ReceivedData_Modbus(SerialPort port)
         {
             List<byte> result = new List<byte>();
 
@@ -274,7 +274,7 @@ namespace WindowsFormsApplication1
             }
         }
 
-        public byte[] ReivedData_Analog(SerialPort port)
+        public byte[] ReceivedData_Analog(SerialPort port)
         {
             List<byte> result = new List<byte>();
 
@@ -364,7 +364,7 @@ namespace WindowsFormsApplication1
             }
         }
 
-        public bool ReivedData_Func16(SerialPort port)
+        public bool ReceivedData_Func16(SerialPort port)
         {
             List<byte> result = new List<byte>();
 
@@ -395,7 +395,7 @@ namespace WindowsFormsApplication1
             return false;
         }
 
-        public void ReivedData_Modbus2(SerialPort port)
+        public void ReceivedData_Modbus2(SerialPort port)
         {
             int btNum = port.BytesToRead;
 
@@ -404,7 +404,7 @@ namespace WindowsFormsApplication1
             port.Read(return_Data, 0, Math.Min(btNum, return_Data.Length));
         }
 
-        public byte[] ReivedData_Modbus1(SerialPort port)
+        public byte[] ReceivedData_Modbus1(SerialPort port)
         {
             List<byte> result = new List<byte>();
 
@@ -586,7 +586,7 @@ namespace WindowsFormsApplication1
         void SendData(SerialPort port, byte[] data);
         void Write_Multi(SerialPort port, byte[] data);
         void Write_Config(SerialPort port, byte[] data);
-        byte[] ReivedData_Modbus(SerialPort port);
-        bool ReivedData_Func16(SerialPort port);
+        byte[] ReceivedData_Modbus(SerialPort port);
+        bool ReceivedData_Func16(SerialPort port);
     }
 }

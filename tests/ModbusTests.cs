@@ -50,12 +50,12 @@ namespace WindowsFormsApplication1.Tests
         }
 
         [Theory]
-        [InlineData("ReivedData_Analog", 21, true, 17, 15, 18)]
-        [InlineData("ReivedData_Analog", 21, false, 17, 15, 18)]
-        [InlineData("ReivedData_Modbus", 97, true, 69, 65, 90)]
-        [InlineData("ReivedData_Modbus", 97, false, 37, 33, 58)]
-        [InlineData("ReivedData_Modbus1", 37, true, 33, 31, 34)]
-        [InlineData("ReivedData_Modbus1", 37, false, 17, 15, 18)]
+        [InlineData("ReceivedData_Analog", 21, true, 17, 15, 18)]
+        [InlineData("ReceivedData_Analog", 21, false, 17, 15, 18)]
+        [InlineData("ReceivedData_Modbus", 97, true, 69, 65, 90)]
+        [InlineData("ReceivedData_Modbus", 97, false, 37, 33, 58)]
+        [InlineData("ReceivedData_Modbus1", 37, true, 33, 31, 34)]
+        [InlineData("ReceivedData_Modbus1", 37, false, 17, 15, 18)]
         public void Read_PicksTheDataBytesAndFlagsTheCrc(string method, int length, bool good, int dataLength, int index, byte value)
         {
             Receive(Reply(length, good));
@@ -78,7 +78,7 @@ namespace WindowsFormsApplication1.Tests
             echo[1] = function;
             Receive(good ? WithCrc(echo.Take(6).ToArray()) : echo);
 
-            Assert.Equal(expected, _controller.ReivedData_Func16(_port));
+            Assert.Equal(expected, _controller.ReceivedData_Func16(_port));
         }
 
         [Fact]
@@ -88,7 +88,7 @@ namespace WindowsFormsApplication1.Tests
             Receive(echo.Take(4).ToArray());
             Task.Delay(200).ContinueWith(t => _board.Write(echo, 4, 4));
 
-            Assert.True(_controller.ReivedData_Func16(_port));
+            Assert.True(_controller.ReceivedData_Func16(_port));
         }
 
         [Theory]
